@@ -6,6 +6,7 @@ using GeneXus.Data;
 using GeneXus.Data.NTier;
 using GeneXus.Http.Client;
 using System;
+using System.Data;
 namespace GeneXus.Programs {
    /// <summary>
    /// Batch entry point. It resolves a company from its RUC and logs the start time, server
@@ -349,6 +350,109 @@ namespace GeneXus.Programs {
       private int[] P00554_A390CAEInstalacionHNumero ;
       private short[] P00554_A387CAEAsignID ;
       private GxHttpClient AV19HTTPClient ;
+   }
+
+   public class aprocesoestadodelsistema__default : DataStoreHelperBase, IDataStoreHelper
+   {
+      public ICursor[] getCursors( )
+      {
+         cursorDefinitions();
+         return new Cursor[] {
+          new ForEachCursor(def[0])
+         ,new ForEachCursor(def[1])
+         ,new ForEachCursor(def[2])
+         };
+      }
+
+      private static CursorDef[] def;
+      private void cursorDefinitions( )
+      {
+         if ( def == null )
+         {
+          Object[] prmP00552;
+          prmP00552 = new Object[] {
+          new Object[] {"@AV22EmpresaRUC",SqlDbType.Decimal,12,0}
+          };
+          Object[] prmP00553;
+          prmP00553 = new Object[] {
+          new Object[] {"@AV12EmpresaId",SqlDbType.Decimal,18,0} ,
+          new Object[] {"@Gx_date",SqlDbType.Date,8,0}
+          };
+          Object[] prmP00554;
+          prmP00554 = new Object[] {
+          new Object[] {"@A1EmpresaId",SqlDbType.Decimal,18,0} ,
+          new Object[] {"@A142CAETCFE",SqlDbType.SmallInt,3,0} ,
+          new Object[] {"@A141CAERucE",SqlDbType.Decimal,12,0} ,
+          new Object[] {"@A143CAESerie",SqlDbType.VarChar,2,0} ,
+          new Object[] {"@A144CAEDNro",SqlDbType.Int,7,0}
+          };
+          // P00553 lists the ranges still in force: those that end today or later.
+          def= new CursorDef[] {
+              new CursorDef("P00552", "SELECT [EmpresaRUC], [EmpresaId] FROM [Empresa] WITH (NOLOCK) WHERE [EmpresaRUC] = @AV22EmpresaRUC ORDER BY [EmpresaRUC] ",false, GxErrorMask.GX_NOMASK | GxErrorMask.GX_MASKLOOPLOCK, false, this,prmP00552,100, 0,false,true )
+             ,new CursorDef("P00553", "SELECT [CAEDNro], [CAESerie], [CAERucE], [CAEFVD], [CAETCFE], [EmpresaId], [CAEHNro], [CAEUAS], [CAEFA] FROM [CAE] WITH (NOLOCK) WHERE ([EmpresaId] = @AV12EmpresaId) AND ([CAEFVD] >= @Gx_date) ORDER BY [EmpresaId], [CAETCFE], [CAERucE], [CAESerie], [CAEDNro] ",true, GxErrorMask.GX_NOMASK | GxErrorMask.GX_MASKLOOPLOCK, false, this,prmP00553,100, 0,false,true )
+             ,new CursorDef("P00554", "SELECT [EmpresaId], [CAERucE], [CAETCFE], [CAESerie], [CAEDNro], [CAEEmpresaInstalacionId], [CAEInstalacionDNumero], [CAEInstalacionHNumero], [CAEAsignID] FROM [CAEAsign] WITH (NOLOCK) WHERE [EmpresaId] = @A1EmpresaId and [CAETCFE] = @A142CAETCFE and [CAERucE] = @A141CAERucE and [CAESerie] = @A143CAESerie and [CAEDNro] = @A144CAEDNro ORDER BY [EmpresaId], [CAETCFE], [CAERucE], [CAESerie], [CAEDNro], [CAEAsignID] ",false, GxErrorMask.GX_NOMASK | GxErrorMask.GX_MASKLOOPLOCK, false, this,prmP00554,100, 0,false,true )
+             };
+         }
+      }
+
+      public void getResults( int cursor ,
+                              IFieldGetter rslt ,
+                              Object[] buf )
+      {
+         switch ( cursor )
+         {
+               case 0 :
+                  ((long[]) buf[0])[0] = rslt.getLong(1);
+                  ((long[]) buf[1])[0] = rslt.getLong(2);
+                  return;
+               case 1 :
+                  ((int[]) buf[0])[0] = rslt.getInt(1);
+                  ((string[]) buf[1])[0] = rslt.getVarchar(2);
+                  ((long[]) buf[2])[0] = rslt.getLong(3);
+                  ((DateTime[]) buf[3])[0] = rslt.getGXDate(4);
+                  ((short[]) buf[4])[0] = rslt.getShort(5);
+                  ((long[]) buf[5])[0] = rslt.getLong(6);
+                  ((int[]) buf[6])[0] = rslt.getInt(7);
+                  ((int[]) buf[7])[0] = rslt.getInt(8);
+                  ((DateTime[]) buf[8])[0] = rslt.getGXDate(9);
+                  return;
+               case 2 :
+                  ((long[]) buf[0])[0] = rslt.getLong(1);
+                  ((long[]) buf[1])[0] = rslt.getLong(2);
+                  ((short[]) buf[2])[0] = rslt.getShort(3);
+                  ((string[]) buf[3])[0] = rslt.getVarchar(4);
+                  ((int[]) buf[4])[0] = rslt.getInt(5);
+                  ((string[]) buf[5])[0] = rslt.getVarchar(6);
+                  ((int[]) buf[6])[0] = rslt.getInt(7);
+                  ((int[]) buf[7])[0] = rslt.getInt(8);
+                  ((short[]) buf[8])[0] = rslt.getShort(9);
+                  return;
+         }
+      }
+
+      public void setParameters( int cursor ,
+                                 IFieldSetter stmt ,
+                                 Object[] parms )
+      {
+         switch ( cursor )
+         {
+               case 0 :
+                  stmt.SetParameter(1, (long)parms[0]);
+                  return;
+               case 1 :
+                  stmt.SetParameter(1, (long)parms[0]);
+                  stmt.SetParameter(2, (DateTime)parms[1]);
+                  return;
+               case 2 :
+                  stmt.SetParameter(1, (long)parms[0]);
+                  stmt.SetParameter(2, (short)parms[1]);
+                  stmt.SetParameter(3, (long)parms[2]);
+                  stmt.SetParameter(4, (string)parms[3]);
+                  stmt.SetParameter(5, (int)parms[4]);
+                  return;
+         }
+      }
+
    }
 
 }

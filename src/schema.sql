@@ -1,0 +1,33 @@
+CREATE TABLE Empresa (
+  EmpresaId  INTEGER PRIMARY KEY,
+  EmpresaRUC INTEGER NOT NULL
+);
+CREATE TABLE CAE (
+  EmpresaId INTEGER NOT NULL REFERENCES Empresa,
+  CAETCFE   INTEGER NOT NULL,
+  CAERucE   INTEGER NOT NULL,
+  CAESerie  TEXT    NOT NULL,
+  CAEDNro   INTEGER NOT NULL,
+  CAEHNro   INTEGER NOT NULL,
+  CAEUAS    INTEGER NOT NULL,
+  CAEFVD    DATE    NOT NULL,
+  CAEFA     DATE    NOT NULL,
+  PRIMARY KEY (EmpresaId, CAETCFE, CAERucE, CAESerie, CAEDNro)
+);
+CREATE TABLE CAEAsign (
+  EmpresaId               INTEGER NOT NULL,
+  CAETCFE                 INTEGER NOT NULL,
+  CAERucE                 INTEGER NOT NULL,
+  CAESerie                TEXT    NOT NULL,
+  CAEDNro                 INTEGER NOT NULL,
+  CAEAsignID              INTEGER NOT NULL,
+  CAEEmpresaInstalacionId TEXT    NOT NULL,
+  CAEInstalacionDNumero   INTEGER NOT NULL,
+  CAEInstalacionHNumero   INTEGER NOT NULL,
+  PRIMARY KEY (EmpresaId, CAETCFE, CAERucE, CAESerie, CAEDNro, CAEAsignID),
+  FOREIGN KEY (EmpresaId, CAETCFE, CAERucE, CAESerie, CAEDNro) REFERENCES CAE
+);
+CREATE TABLE Parametros (
+  ParametroCode  TEXT PRIMARY KEY,
+  ParametroValor TEXT NOT NULL
+);
