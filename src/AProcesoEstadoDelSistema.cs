@@ -296,8 +296,6 @@ namespace GeneXus.Programs {
          Gx_date = DateTimeUtil.Today( context);
          // This fixed name is the program name written on every status line.
          AV28Pgmname = "AProcesoEstadoDelSistema";
-         Gx_date = DateTimeUtil.Today( context);
-         AV28Pgmname = "AProcesoEstadoDelSistema";
          context.Gx_err = 0;
       }
 
