@@ -89,7 +89,7 @@ namespace GeneXus.Programs {
          objaprocesoestadodelsistema.AV22EmpresaRUC = aP0_EmpresaRUC;
          objaprocesoestadodelsistema.context.SetSubmitInitialConfig(context);
          objaprocesoestadodelsistema.initialize();
-         System.Threading.ThreadPool.QueueUserWorkItem(new System.Threading.WaitCallback(executePrivateCatch),(Object)(objaprocesoestadodelsistema));
+         System.Threading.ThreadPool.QueueUserWorkItem(new System.Threading.WaitCallback(executePrivateCatch),objaprocesoestadodelsistema);
       }
 
       /// <summary>
@@ -137,9 +137,9 @@ namespace GeneXus.Programs {
          AV23now = DateTimeUtil.ServerNow( context, "DEFAULT");
          new prcdebugfilestatus(context ).execute(  AV28Pgmname,  context.localUtil.TToC( AV23now, 8, 5, 0, 3, "/", ":", " ")) ;
          new prcdebugfilestatus(context ).execute(  AV28Pgmname,  "EMPRESA RUC:") ;
-         new prcdebugfilestatus(context ).execute(  AV28Pgmname,  StringUtil.Str( (decimal)(AV22EmpresaRUC), 12, 0)) ;
+         new prcdebugfilestatus(context ).execute(  AV28Pgmname,  StringUtil.Str( AV22EmpresaRUC, 12, 0)) ;
          new prcdebugfilestatus(context ).execute(  AV28Pgmname,  "EMPRESA ID:") ;
-         new prcdebugfilestatus(context ).execute(  AV28Pgmname,  StringUtil.Str( (decimal)(AV12EmpresaId), 18, 0)) ;
+         new prcdebugfilestatus(context ).execute(  AV28Pgmname,  StringUtil.Str( AV12EmpresaId, 18, 0)) ;
          GXt_char1 = "";
          new prcgetparm(context ).execute(  "BASEURL", out  GXt_char1) ;
          // BASEURL and HOST come from Parametros unchecked. An empty value is logged as an empty
@@ -154,7 +154,7 @@ namespace GeneXus.Programs {
          new prcdebugfilestatus(context ).execute(  AV28Pgmname,  AV19HTTPClient.BaseURL) ;
          // The query string holds only the bare id, e.g. id 42 gives "?42". Str pads to 18
          // characters, so Trim is required.
-         AV20Parameters = "?" + StringUtil.Trim( StringUtil.Str( (decimal)(AV12EmpresaId), 18, 0));
+         AV20Parameters = "?" + StringUtil.Trim( StringUtil.Str( AV12EmpresaId, 18, 0));
          new prcdebugfilestatus(context ).execute(  AV28Pgmname,  "CAES : ") ;
          GXt_char1 = "";
          new prcgetparm(context ).execute(  "CAESXINSTALACION", out  GXt_char1) ;
@@ -186,11 +186,11 @@ namespace GeneXus.Programs {
             A147CAEFA = P00553_A147CAEFA[0];
             AV29GXLvl37 = 1;
             new prcdebugfilestatus(context ).execute(  AV28Pgmname,  "CAES DISPONIBLE TIPO CFE :") ;
-            new prcdebugfilestatus(context ).execute(  AV28Pgmname,  StringUtil.Str( (decimal)(A142CAETCFE), 3, 0)) ;
+            new prcdebugfilestatus(context ).execute(  AV28Pgmname,  StringUtil.Str( A142CAETCFE, 3, 0)) ;
             new prcdebugfilestatus(context ).execute(  AV28Pgmname,  "DESDE : ") ;
-            new prcdebugfilestatus(context ).execute(  AV28Pgmname,  StringUtil.Str( (decimal)(A149CAEUAS), 7, 0)) ;
+            new prcdebugfilestatus(context ).execute(  AV28Pgmname,  StringUtil.Str( A149CAEUAS, 7, 0)) ;
             new prcdebugfilestatus(context ).execute(  AV28Pgmname,  "HASTA : ") ;
-            new prcdebugfilestatus(context ).execute(  AV28Pgmname,  StringUtil.Str( (decimal)(A145CAEHNro), 7, 0)) ;
+            new prcdebugfilestatus(context ).execute(  AV28Pgmname,  StringUtil.Str( A145CAEHNro, 7, 0)) ;
             new prcdebugfilestatus(context ).execute(  AV28Pgmname,  "ASIGNADOS POR INSTALACIÓN : ") ;
             AV31GXLvl50 = 0;
             /* Using cursor P00554 */
@@ -205,9 +205,9 @@ namespace GeneXus.Programs {
                new prcdebugfilestatus(context ).execute(  AV28Pgmname,  "Instalación : ") ;
                new prcdebugfilestatus(context ).execute(  AV28Pgmname,  A388CAEEmpresaInstalacionId) ;
                new prcdebugfilestatus(context ).execute(  AV28Pgmname,  "Desde : ") ;
-               new prcdebugfilestatus(context ).execute(  AV28Pgmname,  StringUtil.Str( (decimal)(A389CAEInstalacionDNumero), 7, 0)) ;
+               new prcdebugfilestatus(context ).execute(  AV28Pgmname,  StringUtil.Str( A389CAEInstalacionDNumero, 7, 0)) ;
                new prcdebugfilestatus(context ).execute(  AV28Pgmname,  "Hasta : ") ;
-               new prcdebugfilestatus(context ).execute(  AV28Pgmname,  StringUtil.Str( (decimal)(A390CAEInstalacionHNumero), 7, 0)) ;
+               new prcdebugfilestatus(context ).execute(  AV28Pgmname,  StringUtil.Str( A390CAEInstalacionHNumero, 7, 0)) ;
                pr_default.readNext(2);
             }
             pr_default.close(2);
@@ -250,7 +250,7 @@ namespace GeneXus.Programs {
          P00552_A169EmpresaRUC = new long[1] ;
          P00552_A1EmpresaId = new long[1] ;
          AV28Pgmname = "";
-         AV23now = (DateTime)(DateTime.MinValue);
+         AV23now = DateTime.MinValue;
          AV19HTTPClient = new GxHttpClient( context);
          AV20Parameters = "";
          GXt_char1 = "";

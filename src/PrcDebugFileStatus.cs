@@ -51,14 +51,14 @@ namespace GeneXus.Programs {
          objprcdebugfilestatus.AV10Text = aP1_Text;
          objprcdebugfilestatus.context.SetSubmitInitialConfig(context);
          objprcdebugfilestatus.initialize();
-         System.Threading.ThreadPool.QueueUserWorkItem(new System.Threading.WaitCallback(executePrivateCatch),(Object)(objprcdebugfilestatus));
+         System.Threading.ThreadPool.QueueUserWorkItem(new System.Threading.WaitCallback(executePrivateCatch),objprcdebugfilestatus);
       }
 
       private void executePrivateCatch( Object stateInfo )
       {
          try
          {
-            ((prcdebugfilestatus)(stateInfo)).executePrivate();
+            ((prcdebugfilestatus)stateInfo).executePrivate();
          }
          catch ( Exception e )
          {

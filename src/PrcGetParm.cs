@@ -63,7 +63,7 @@ namespace GeneXus.Programs {
          objprcgetparm.AV9ParametroValor = "" ;
          objprcgetparm.context.SetSubmitInitialConfig(context);
          objprcgetparm.initialize();
-         ThreadPool.QueueUserWorkItem(new WaitCallback(executePrivateCatch),(Object)(objprcgetparm));
+         ThreadPool.QueueUserWorkItem(new WaitCallback(executePrivateCatch),objprcgetparm);
          aP1_ParametroValor=this.AV9ParametroValor;
       }
 
