@@ -140,12 +140,10 @@ namespace GeneXus.Programs {
          new prcdebugfilestatus(context ).execute(  AV28Pgmname,  StringUtil.Str( AV22EmpresaRUC, 12, 0)) ;
          new prcdebugfilestatus(context ).execute(  AV28Pgmname,  "EMPRESA ID:") ;
          new prcdebugfilestatus(context ).execute(  AV28Pgmname,  StringUtil.Str( AV12EmpresaId, 18, 0)) ;
-         GXt_char1 = "";
          new prcgetparm(context ).execute(  "BASEURL", out  GXt_char1) ;
          // BASEURL and HOST come from Parametros unchecked. An empty value is logged as an empty
          // line and used as is.
          AV19HTTPClient.BaseURL = GXt_char1;
-         GXt_char1 = "";
          new prcgetparm(context ).execute(  "HOST", out  GXt_char1) ;
          AV19HTTPClient.Host = GXt_char1;
          new prcdebugfilestatus(context ).execute(  AV28Pgmname,  "HOST:") ;
@@ -156,7 +154,6 @@ namespace GeneXus.Programs {
          // characters, so Trim is required.
          AV20Parameters = "?" + StringUtil.Trim( StringUtil.Str( AV12EmpresaId, 18, 0));
          new prcdebugfilestatus(context ).execute(  AV28Pgmname,  "CAES : ") ;
-         GXt_char1 = "";
          new prcgetparm(context ).execute(  "CAESXINSTALACION", out  GXt_char1) ;
          // Only the value 1 means per-installation. Any other value, including a missing
          // parameter, is reported as global. The flag changes only this message; the queries below
@@ -246,7 +243,6 @@ namespace GeneXus.Programs {
 
       public override void initialize( )
       {
-         scmdbuf = "";
          P00552_A169EmpresaRUC = new long[1] ;
          P00552_A1EmpresaId = new long[1] ;
          AV28Pgmname = "";
@@ -315,7 +311,6 @@ namespace GeneXus.Programs {
       private long A1EmpresaId ;
       private long AV12EmpresaId ;
       private long A141CAERucE ;
-      private string scmdbuf ;
       private string AV28Pgmname ;
       private string GXt_char1 ;
       private DateTime AV23now ;

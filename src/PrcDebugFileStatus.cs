@@ -72,15 +72,14 @@ namespace GeneXus.Programs {
       {
          // Line layout is date-time, "- ", trimmed program name, ": ", a tab, then trimmed text.
          AV12TextAux = context.localUtil.TToC( DateTimeUtil.Now( context), 10, 8, 0, 3, "/", ":", " ") + "- " + StringUtil.Trim( AV9progName) + ": " + StringUtil.Chr( 9) + StringUtil.Trim( AV10Text);
-         GXt_char1 = AV13archivo;
          new prcgetparm(context ).execute(  "LOGS", out  GXt_char1) ;
          // LOGS is trimmed and joined directly, so it must end with a path separator. If LOGS is
          // empty, the file name is relative.
          AV13archivo = StringUtil.Trim( GXt_char1) + "EstadoDelSistema.txt";
-         AV11ret = context.FileIOInstance.dfwopen(AV13archivo, "", "", 1, "ANSI");
-         AV11ret = context.FileIOInstance.dfwptxt(AV12TextAux, 0);
-         AV11ret = context.FileIOInstance.dfwnext();
-         AV11ret = context.FileIOInstance.dfwclose();
+         context.FileIOInstance.dfwopen(AV13archivo, "", "", 1, "ANSI");
+         context.FileIOInstance.dfwptxt(AV12TextAux, 0);
+         context.FileIOInstance.dfwnext();
+         context.FileIOInstance.dfwclose();
          cleanup();
       }
 
@@ -108,7 +107,6 @@ namespace GeneXus.Programs {
          context.Gx_err = 0;
       }
 
-      private short AV11ret ;
       private string GXt_char1 ;
       private string AV10Text ;
       private string AV12TextAux ;

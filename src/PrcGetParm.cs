@@ -127,7 +127,6 @@ namespace GeneXus.Programs {
 
       public override void initialize( )
       {
-         scmdbuf = "";
          P000G2_A162ParametroCode = new string[] {""} ;
          P000G2_A163ParametroValor = new string[] {""} ;
          A162ParametroCode = "";
@@ -145,7 +144,6 @@ namespace GeneXus.Programs {
       }
 
       private short AV12GXLvl1 ;
-      private string scmdbuf ;
       private string AV8parametroCode ;
       private string AV9ParametroValor ;
       private string A162ParametroCode ;
