@@ -111,7 +111,7 @@ namespace GeneXus.Programs {
 
       void executePrivate( )
       {
-         AV27GXLvl1 = 0;
+         AV27EmpresaFound = 0;
          /* Using cursor P00552 */
          pr_default.execute(0, new Object[] {AV22EmpresaRUC});
          // Every row for the RUC is read. If several rows match, the last one read sets
@@ -120,14 +120,14 @@ namespace GeneXus.Programs {
          {
             A169EmpresaRUC = P00552_A169EmpresaRUC[0];
             A1EmpresaId = P00552_A1EmpresaId[0];
-            AV27GXLvl1 = 1;
+            AV27EmpresaFound = 1;
             AV12EmpresaId = A1EmpresaId;
             pr_default.readNext(0);
          }
          pr_default.close(0);
          // An unknown RUC continues with company id 0 instead of stopping. Both the log and the
          // server request then use 0.
-         if ( AV27GXLvl1 == 0 )
+         if ( AV27EmpresaFound == 0 )
          {
             AV12EmpresaId = 0;
          }
@@ -140,12 +140,12 @@ namespace GeneXus.Programs {
          new prcdebugfilestatus(context ).execute(  AV28Pgmname,  StringUtil.Str( AV22EmpresaRUC, 12, 0)) ;
          new prcdebugfilestatus(context ).execute(  AV28Pgmname,  "EMPRESA ID:") ;
          new prcdebugfilestatus(context ).execute(  AV28Pgmname,  StringUtil.Str( AV12EmpresaId, 18, 0)) ;
-         new prcgetparm(context ).execute(  "BASEURL", out  GXt_char1) ;
+         new prcgetparm(context ).execute(  "BASEURL", out  GXt_ParametroValor) ;
          // BASEURL and HOST come from Parametros unchecked. An empty value is logged as an empty
          // line and used as is.
-         AV19HTTPClient.BaseURL = GXt_char1;
-         new prcgetparm(context ).execute(  "HOST", out  GXt_char1) ;
-         AV19HTTPClient.Host = GXt_char1;
+         AV19HTTPClient.BaseURL = GXt_ParametroValor;
+         new prcgetparm(context ).execute(  "HOST", out  GXt_ParametroValor) ;
+         AV19HTTPClient.Host = GXt_ParametroValor;
          new prcdebugfilestatus(context ).execute(  AV28Pgmname,  "HOST:") ;
          new prcdebugfilestatus(context ).execute(  AV28Pgmname,  AV19HTTPClient.Host) ;
          new prcdebugfilestatus(context ).execute(  AV28Pgmname,  "BASE URL:") ;
@@ -154,11 +154,11 @@ namespace GeneXus.Programs {
          // characters, so Trim is required.
          AV20Parameters = "?" + StringUtil.Trim( StringUtil.Str( AV12EmpresaId, 18, 0));
          new prcdebugfilestatus(context ).execute(  AV28Pgmname,  "CAES : ") ;
-         new prcgetparm(context ).execute(  "CAESXINSTALACION", out  GXt_char1) ;
+         new prcgetparm(context ).execute(  "CAESXINSTALACION", out  GXt_ParametroValor) ;
          // Only the value 1 means per-installation. Any other value, including a missing
          // parameter, is reported as global. The flag changes only this message; the queries below
          // run either way.
-         AV24CAESXINSTALACION = (short)(NumberUtil.Val( GXt_char1, "."));
+         AV24CAESXINSTALACION = (short)(NumberUtil.Val( GXt_ParametroValor, "."));
          if ( AV24CAESXINSTALACION == 1 )
          {
             new prcdebugfilestatus(context ).execute(  AV28Pgmname,  "CAES CONFIGURADOS X INSTALACIÓN") ;
@@ -167,7 +167,7 @@ namespace GeneXus.Programs {
          {
             new prcdebugfilestatus(context ).execute(  AV28Pgmname,  "CAES CONFIGURADOS EN FORMA GLOBAL") ;
          }
-         AV29GXLvl37 = 0;
+         AV29CAEFound = 0;
          /* Using cursor P00553 */
          pr_default.execute(1, new Object[] {AV12EmpresaId, Gx_date});
          while ( (pr_default.getStatus(1) != 101) )
@@ -181,7 +181,7 @@ namespace GeneXus.Programs {
             A145CAEHNro = P00553_A145CAEHNro[0];
             A149CAEUAS = P00553_A149CAEUAS[0];
             A147CAEFA = P00553_A147CAEFA[0];
-            AV29GXLvl37 = 1;
+            AV29CAEFound = 1;
             new prcdebugfilestatus(context ).execute(  AV28Pgmname,  "CAES DISPONIBLE TIPO CFE :") ;
             new prcdebugfilestatus(context ).execute(  AV28Pgmname,  StringUtil.Str( A142CAETCFE, 3, 0)) ;
             new prcdebugfilestatus(context ).execute(  AV28Pgmname,  "DESDE : ") ;
@@ -189,7 +189,7 @@ namespace GeneXus.Programs {
             new prcdebugfilestatus(context ).execute(  AV28Pgmname,  "HASTA : ") ;
             new prcdebugfilestatus(context ).execute(  AV28Pgmname,  StringUtil.Str( A145CAEHNro, 7, 0)) ;
             new prcdebugfilestatus(context ).execute(  AV28Pgmname,  "ASIGNADOS POR INSTALACIÓN : ") ;
-            AV31GXLvl50 = 0;
+            AV31CAEAsignFound = 0;
             /* Using cursor P00554 */
             pr_default.execute(2, new Object[] {A1EmpresaId, A142CAETCFE, A141CAERucE, A143CAESerie, A144CAEDNro});
             while ( (pr_default.getStatus(2) != 101) )
@@ -198,7 +198,7 @@ namespace GeneXus.Programs {
                A389CAEInstalacionDNumero = P00554_A389CAEInstalacionDNumero[0];
                A390CAEInstalacionHNumero = P00554_A390CAEInstalacionHNumero[0];
                A387CAEAsignID = P00554_A387CAEAsignID[0];
-               AV31GXLvl50 = 1;
+               AV31CAEAsignFound = 1;
                new prcdebugfilestatus(context ).execute(  AV28Pgmname,  "Instalación : ") ;
                new prcdebugfilestatus(context ).execute(  AV28Pgmname,  A388CAEEmpresaInstalacionId) ;
                new prcdebugfilestatus(context ).execute(  AV28Pgmname,  "Desde : ") ;
@@ -208,7 +208,7 @@ namespace GeneXus.Programs {
                pr_default.readNext(2);
             }
             pr_default.close(2);
-            if ( AV31GXLvl50 == 0 )
+            if ( AV31CAEAsignFound == 0 )
             {
                new prcdebugfilestatus(context ).execute(  AV28Pgmname,  "NO HAY ASIGNACIONES POR INSTALACIÓN ") ;
             }
@@ -216,7 +216,7 @@ namespace GeneXus.Programs {
             pr_default.readNext(1);
          }
          pr_default.close(1);
-         if ( AV29GXLvl37 == 0 )
+         if ( AV29CAEFound == 0 )
          {
             new prcdebugfilestatus(context ).execute(  AV28Pgmname,  "NO EXISTEN CAES DISPONIBLES. ") ;
          }
@@ -249,7 +249,7 @@ namespace GeneXus.Programs {
          AV23now = DateTime.MinValue;
          AV19HTTPClient = new GxHttpClient( context);
          AV20Parameters = "";
-         GXt_char1 = "";
+         GXt_ParametroValor = "";
          Gx_date = DateTime.MinValue;
          P00553_A144CAEDNro = new int[1] ;
          P00553_A143CAESerie = new string[] {""} ;
@@ -295,11 +295,11 @@ namespace GeneXus.Programs {
          context.Gx_err = 0;
       }
 
-      private short AV27GXLvl1 ;
+      private short AV27EmpresaFound ;
       private short AV24CAESXINSTALACION ;
-      private short AV29GXLvl37 ;
+      private short AV29CAEFound ;
       private short A142CAETCFE ;
-      private short AV31GXLvl50 ;
+      private short AV31CAEAsignFound ;
       private short A387CAEAsignID ;
       private int A144CAEDNro ;
       private int A145CAEHNro ;
@@ -312,7 +312,7 @@ namespace GeneXus.Programs {
       private long AV12EmpresaId ;
       private long A141CAERucE ;
       private string AV28Pgmname ;
-      private string GXt_char1 ;
+      private string GXt_ParametroValor ;
       private DateTime AV23now ;
       private DateTime Gx_date ;
       private DateTime A148CAEFVD ;

@@ -72,10 +72,10 @@ namespace GeneXus.Programs {
       {
          // Line layout is date-time, "- ", trimmed program name, ": ", a tab, then trimmed text.
          AV12TextAux = context.localUtil.TToC( DateTimeUtil.Now( context), 10, 8, 0, 3, "/", ":", " ") + "- " + StringUtil.Trim( AV9progName) + ": " + StringUtil.Chr( 9) + StringUtil.Trim( AV10Text);
-         new prcgetparm(context ).execute(  "LOGS", out  GXt_char1) ;
+         new prcgetparm(context ).execute(  "LOGS", out  GXt_ParametroValor) ;
          // LOGS is trimmed and joined directly, so it must end with a path separator. If LOGS is
          // empty, the file name is relative.
-         AV13archivo = StringUtil.Trim( GXt_char1) + "EstadoDelSistema.txt";
+         AV13archivo = StringUtil.Trim( GXt_ParametroValor) + "EstadoDelSistema.txt";
          context.FileIOInstance.dfwopen(AV13archivo, "", "", 1, "ANSI");
          context.FileIOInstance.dfwptxt(AV12TextAux, 0);
          context.FileIOInstance.dfwnext();
@@ -103,11 +103,11 @@ namespace GeneXus.Programs {
       {
          AV12TextAux = "";
          AV13archivo = "";
-         GXt_char1 = "";
+         GXt_ParametroValor = "";
          context.Gx_err = 0;
       }
 
-      private string GXt_char1 ;
+      private string GXt_ParametroValor ;
       private string AV10Text ;
       private string AV12TextAux ;
       private string AV9progName ;

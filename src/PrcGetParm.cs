@@ -85,7 +85,7 @@ namespace GeneXus.Programs {
 
       void executePrivate( )
       {
-         AV12GXLvl1 = 0;
+         AV12ParametroFound = 0;
          /* Using cursor P000G2 */
          pr_default.execute(0, new Object[] {AV8parametroCode});
          // Status 101 marks the end of the cursor. Only the first matching row is used, because
@@ -94,7 +94,7 @@ namespace GeneXus.Programs {
          {
             A162ParametroCode = P000G2_A162ParametroCode[0];
             A163ParametroValor = P000G2_A163ParametroValor[0];
-            AV12GXLvl1 = 1;
+            AV12ParametroFound = 1;
             AV9ParametroValor = A163ParametroValor;
             break;
          }
@@ -102,7 +102,7 @@ namespace GeneXus.Programs {
          pr_default.close(0);
          // An unknown code yields an empty string rather than an error. Callers must cope with
          // that empty value.
-         if ( AV12GXLvl1 == 0 )
+         if ( AV12ParametroFound == 0 )
          {
             AV9ParametroValor = "";
          }
@@ -143,7 +143,7 @@ namespace GeneXus.Programs {
          context.Gx_err = 0;
       }
 
-      private short AV12GXLvl1 ;
+      private short AV12ParametroFound ;
       private string AV8parametroCode ;
       private string AV9ParametroValor ;
       private string A162ParametroCode ;
